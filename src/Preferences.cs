@@ -43,10 +43,10 @@ namespace Inssider
 
         static Preferences()
         {
-            string base_dir = Path.GetDirectoryName(Application.ExecutablePath);
+            string executableDirectory = Path.GetDirectoryName(Application.ExecutablePath);
             // Settings live in the parent of the executable's folder, not beside the executable
             // itself.
-            BaseDirectory = Directory.GetParent(base_dir).ToString();
+            BaseDirectory = Directory.GetParent(executableDirectory).ToString();
             Debug.WriteLine(BaseDirectory);
         }
 
